@@ -1,0 +1,13 @@
+namespace BlockShooterDX.Stage.Action
+{
+    public enum LinearMovementDirection
+    {
+        /// <summary>
+        /// The directions a linear movement action can take.
+        /// </summary>
+        Left,
+        Right,
+        Up,
+        Down
+    }
+}
