@@ -1,0 +1,7 @@
+using Xunit;
+
+public class XMLStageTests
+{
+    [Fact]
+    public void Placeholder() { }
+}
