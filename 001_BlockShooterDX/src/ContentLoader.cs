@@ -145,10 +145,10 @@ namespace BlockShooterDX
             this.arrEffectSound[(int)EffectSoundNames.BlockHit] = DX.LoadSoundMem("Sound\\Effect\\BlockHit.mp3");
             // BlockHitOff loads the same file as BlockHit, but as its own handle, so both can play
             // and stop independently.
-            this.arrEffectSound[(int)EffectSoundNames.BlockHitOff] = DX.LoadSoundMem("Sound\\Effect\\BlockHit.mp3");
+            this.arrEffectSound[(int)EffectSoundNames.BarHit] = DX.LoadSoundMem("Sound\\Effect\\BlockHit.mp3");
             this.arrEffectSound[(int)EffectSoundNames.ItemCreated] = DX.LoadSoundMem("Sound\\Effect\\ItemCreated.mp3");
             this.arrEffectSound[(int)EffectSoundNames.ItemGet] = DX.LoadSoundMem("Sound\\Effect\\ItemGet.mp3");
-            this.arrEffectSound[(int)EffectSoundNames.ShipMiss] = DX.LoadSoundMem("Sound\\Effect\\Miss.mp3");
+            this.arrEffectSound[(int)EffectSoundNames.Miss] = DX.LoadSoundMem("Sound\\Effect\\Miss.mp3");
             this.arrEffectSound[(int)EffectSoundNames.Explosion] = DX.LoadSoundMem("Sound\\Effect\\Explosion.mp3");
             this.arrEffectSound[(int)EffectSoundNames.Razor] = DX.LoadSoundMem("Sound\\Effect\\Razor.mp3");
         }
@@ -209,7 +209,7 @@ namespace BlockShooterDX
         {
             for (int i = 0; i < Enum.GetNames(typeof(BGMNames)).Length; i++)
             {
-                if (i != (int)BGMNames.Menu && i != (int)BGMNames.Staff)
+                if (i != (int)BGMNames.Opening && i != (int)BGMNames.Staff)
                 {
                     if (this.arrBGM[i] != 0)
                     {
@@ -236,32 +236,32 @@ namespace BlockShooterDX
             switch ((int)bgm)
             {
                 // Non loads nothing and stops the track that is currently playing instead.
-                case (int)BGMNames.Non:
+                case (int)BGMNames.NoMusic:
                     DX.StopMusicMem(this.arrBGM[(int)this.CurrentBGM]);
                     break;
-                case (int)BGMNames.Menu:
-                    this.arrBGM[(int)BGMNames.Menu] = DX.LoadSoundMem("Sound\\BGM\\cyrf_misty_memories.mp3");
+                case (int)BGMNames.Opening:
+                    this.arrBGM[(int)BGMNames.Opening] = DX.LoadSoundMem("Sound\\BGM\\cyrf_misty_memories.mp3");
                     break;
                 case (int)BGMNames.Staff:
                     this.arrBGM[(int)BGMNames.Staff] = DX.LoadSoundMem("Sound\\BGM\\m2.mp3");
                     break;
-                case (int)BGMNames.GameZero:
-                    this.arrBGM[(int)BGMNames.GameZero] = DX.LoadSoundMem("Sound\\BGM\\rengokunosai.mp3");
+                case (int)BGMNames.PlayBGM1:
+                    this.arrBGM[(int)BGMNames.PlayBGM1] = DX.LoadSoundMem("Sound\\BGM\\rengokunosai.mp3");
                     break;
-                case (int)BGMNames.GameOne:
-                    this.arrBGM[(int)BGMNames.GameOne] = DX.LoadSoundMem("Sound\\BGM\\cyrf_the_disposal_point.mp3");
+                case (int)BGMNames.PlayBGM2:
+                    this.arrBGM[(int)BGMNames.PlayBGM2] = DX.LoadSoundMem("Sound\\BGM\\cyrf_the_disposal_point.mp3");
                     break;
-                case (int)BGMNames.GameTwo:
-                    this.arrBGM[(int)BGMNames.GameTwo] = DX.LoadSoundMem("Sound\\BGM\\tower.mp3");
+                case (int)BGMNames.PlayBGM3:
+                    this.arrBGM[(int)BGMNames.PlayBGM3] = DX.LoadSoundMem("Sound\\BGM\\tower.mp3");
                     break;
-                case (int)BGMNames.GameThree:
-                    this.arrBGM[(int)BGMNames.GameThree] = DX.LoadSoundMem("Sound\\BGM\\tearsofdoll.mp3");
+                case (int)BGMNames.PlayBGM4:
+                    this.arrBGM[(int)BGMNames.PlayBGM4] = DX.LoadSoundMem("Sound\\BGM\\tearsofdoll.mp3");
                     break;
-                case (int)BGMNames.GameFour:
-                    this.arrBGM[(int)BGMNames.GameFour] = DX.LoadSoundMem("Sound\\BGM\\cyrf_remain_of_old_world_silent.mp3");
+                case (int)BGMNames.UserBGM1:
+                    this.arrBGM[(int)BGMNames.UserBGM1] = DX.LoadSoundMem("Sound\\BGM\\cyrf_remain_of_old_world_silent.mp3");
                     break;
-                case (int)BGMNames.GameFive:
-                    this.arrBGM[(int)BGMNames.GameFive] = DX.LoadSoundMem("Sound\\BGM\\cyrf_fall_leaf.mp3");
+                case (int)BGMNames.UserBGM2:
+                    this.arrBGM[(int)BGMNames.UserBGM2] = DX.LoadSoundMem("Sound\\BGM\\cyrf_fall_leaf.mp3");
                     break;
                 default:
                     break;

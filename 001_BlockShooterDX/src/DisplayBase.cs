@@ -1,6 +1,5 @@
 using System;
 
-using BlockShooterDX.KeyBord;
 
 namespace BlockShooterDX
 {

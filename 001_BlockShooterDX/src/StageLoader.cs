@@ -64,7 +64,7 @@ namespace BlockShooterDX
                 {
                     // The design mode picks both the background music and the design set handed to
                     // the stage.
-                    if (this.CL.UserModeDesign == ModeDesign.Modern)
+                    if (this.CL.UserModeDesign == UserModeDesignSelection.Default)
                     {
                         this.CL.SetBGM(BGMNames.UserBGM1);
                         Disp = new BlockShooterDX.Stage.NormalStage(CL, LoadedStage, new ModernDesign(this.CL));

@@ -1,8 +1,6 @@
 using DxLibDLL;
 
-using Direct3DLIB;
 using BlockShooterDX.Stage.GameObject;
-using BlockShooterDX.Stage.GameObject.DrawingGameObject;
 
 namespace BlockShooterDX.DisplayChangeEffect
 {

@@ -499,7 +499,7 @@ namespace BlockShooterDX.Menu
                         }
                         else
                         {
-                            if (CL.UserModeDesign == UserModeDesign.Modern)
+                            if (CL.UserModeDesign == UserModeDesignSelection.Default)
                             {
                                 CL.SetBGM(BGMNames.UserBGM1);
                                 Disp = new NormalStage(CL, TempStage, new ModernDesign(CL));

@@ -44,7 +44,7 @@ namespace BlockShooterDX.Menu
                 30);
 
             // Index 0 selects "Default", 1 selects "Antique", matching the stored design.
-            if (CL.UserModeDesign == XMLSystem.ClearMarkType.Default)
+            if (CL.UserModeDesign == UserModeDesignSelection.Default)
             {
                 DesignSelector = new TwoSelection(
                     CL, "Default", "Antique", 0,

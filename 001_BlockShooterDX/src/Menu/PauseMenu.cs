@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using DxLibDLL;
+using BlockShooterDX.Menu.MenuObject;
 
 namespace BlockShooterDX.Menu
 {

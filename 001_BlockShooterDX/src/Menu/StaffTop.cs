@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using DxLibDLL;
+using BlockShooterDX.Menu.MenuObject;
 
 namespace BlockShooterDX.Menu
 {

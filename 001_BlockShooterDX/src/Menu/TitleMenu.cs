@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using DxLibDLL;
+using BlockShooterDX.Menu.MenuObject;
 
 namespace BlockShooterDX.Menu
 {

@@ -263,7 +263,7 @@ namespace BlockShooterDX.Stage
         {
             // While Razor is in effect the bar cannot be hit; otherwise any bar-block contact is a
             // miss, which resets the charges and the 120-frame timer.
-            if((!DesignSet.SideBar.EffectiveData.IsEffective(XMLSystem.ItemType.Razor)) && (CurrentBar.CheckBlockHit(ActiveBlocks)))
+            if((!DesignSet.SideBar.EffectiveData.IsEffective(XMLSystem.ItemType.Shield)) && (CurrentBar.CheckBlockHit(ActiveBlocks)))
             {
                 State = StageState.Miss;
                 nTimeLfet = 120;

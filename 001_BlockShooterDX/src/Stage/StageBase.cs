@@ -4,7 +4,6 @@ using DxLibDLL;
 using XMLSystem;
 using BlockShooterDX.Design;
 using BlockShooterDX.Design.SideBar;
-using BlockShooterDX.Stage.Block;
 using BlockShooterDX.Stage.GameObject;
 using BlockShooterDX.Menu;
 
@@ -511,13 +510,13 @@ namespace BlockShooterDX.Stage
                     // When ReduceSpeed and Accelerate are both in effect, or neither is, they
                     // cancel and the normal 0.2 is used.
                     float fNowSpeed = 0.0f;
-                    if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.ReduceSpeed)
-                        && !DesignSet.SideBar.EffectiveData.IsEffective(ItemType.Accelerate))
+                    if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.GameSpeedDown)
+                        && !DesignSet.SideBar.EffectiveData.IsEffective(ItemType.GameSpeedUp))
                     {
                         fNowSpeed = 0.1f;
                     }
-                    else if (!DesignSet.SideBar.EffectiveData.IsEffective(ItemType.ReduceSpeed)
-                        && DesignSet.SideBar.EffectiveData.IsEffective(ItemType.Accelerate))
+                    else if (!DesignSet.SideBar.EffectiveData.IsEffective(ItemType.GameSpeedDown)
+                        && DesignSet.SideBar.EffectiveData.IsEffective(ItemType.GameSpeedUp))
                     {
                         fNowSpeed = 0.3f;
                     }
@@ -547,7 +546,7 @@ namespace BlockShooterDX.Stage
                         Line.CalculateNext(DesignSet.SideBar.EffectiveData, fNowSpeed);
                     }
                     //時間停止中ダミーボールの動き
-                    if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.TimeStop))
+                    if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.DammyBall))
                     {
                         foreach (DammyBall dmb in arrDammyBall)
                         {
@@ -637,7 +636,7 @@ namespace BlockShooterDX.Stage
             // as the target beforehand.
             DX.ClearDrawScreen();
             //ダミーボールは先に描画しないとわかりにくくなる
-            if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.TimeStop))
+            if (DesignSet.SideBar.EffectiveData.IsEffective(ItemType.DammyBall))
             {
                 foreach (DammyBall dmb in arrDammyBall)
                 {

@@ -152,13 +152,13 @@ namespace BlockShooterDX.Stage
 
                             switch ((t as XMLSystem.XMLBlockTrigger).TriggerType)
                             {
-                                case XMLSystem.TriggerBlockState.BreakByBall:
+                                case XMLSystem.TriggerBlockState.B:
                                     targetBlock.AddBreakByBallAction(targetAction);
                                     break;
-                                case XMLSystem.TriggerBlockState.BallHit:
+                                case XMLSystem.TriggerBlockState.H:
                                     targetBlock.AddBallHitAction(targetAction);
                                     break;
-                                case XMLSystem.TriggerBlockState.BreakNotByBallHit:
+                                case XMLSystem.TriggerBlockState.N:
                                     targetBlock.AddBreakNotByBallHitAction(targetAction);
                                     break;
                             }

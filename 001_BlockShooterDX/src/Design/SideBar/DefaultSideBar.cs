@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using BlockShooterDX.KeyBord;
 
-using Direct3DLIB;
 using DxLibDLL;
 using BlockShooterDX.Stage.GameObject;
 
@@ -211,19 +209,19 @@ namespace BlockShooterDX.Design.SideBar
         {
             switch (item.Type)
             {
-                case XMLSystem.ItemType.Score_10:
+                case XMLSystem.ItemType.ScoreUp:
                     return new Point(620, 20);
-                case XMLSystem.ItemType.OneUp_Blink:
-                case XMLSystem.ItemType.OneUp_Pink:
-                case XMLSystem.ItemType.OneUp_SkyBlue:
+                case XMLSystem.ItemType.OneLife:
+                case XMLSystem.ItemType.HalfLife:
+                case XMLSystem.ItemType.QuarterLife:
                     return new Point(620, 60);
-                case XMLSystem.ItemType.RazorTime_Blink:
-                case XMLSystem.ItemType.RazorTime_Pink:
-                case XMLSystem.ItemType.RazorTime_SkyBlue:
+                case XMLSystem.ItemType.OneRazor:
+                case XMLSystem.ItemType.HalfRazor:
+                case XMLSystem.ItemType.QuarterRazor:
                     return new Point(620, 100);
-                case XMLSystem.ItemType.PowerBomb_NotDestroy_Blink:
-                case XMLSystem.ItemType.PowerBomb_NotDestroy_Pink:
-                case XMLSystem.ItemType.PowerBomb_NotDestroy_SkyBlue:
+                case XMLSystem.ItemType.OneBomb:
+                case XMLSystem.ItemType.HalfBomb:
+                case XMLSystem.ItemType.QuarterBomb:
                     return new Point(620, 180);
             }
             // Only Showing or Waiting entries count as targets, since a Falling entry is leaving

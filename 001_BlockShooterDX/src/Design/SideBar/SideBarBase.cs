@@ -162,35 +162,35 @@ namespace BlockShooterDX.Design.SideBar
             switch (item.Type)
             {
                 // Hole returns early and changes no counter.
-                case XMLSystem.ItemType.Hole:
+                case XMLSystem.ItemType.ScoreUp:
                     return;
-                case XMLSystem.ItemType.LargeLife:
+                case XMLSystem.ItemType.OneLife:
                     this.fLife += 1;
                     break;
-                case XMLSystem.ItemType.NormalLife:
+                case XMLSystem.ItemType.HalfLife:
                     // Normal adds half a unit and Small a quarter, so four small pickups make one
                     // usable unit.
                     this.fLife += 1.0f / 2;
                     break;
-                case XMLSystem.ItemType.SmallLife:
+                case XMLSystem.ItemType.QuarterLife:
                     this.fLife += 1.0f / 4;
                     break;
-                case XMLSystem.ItemType.LargeRazorCharge:
+                case XMLSystem.ItemType.OneRazor:
                     this.fRazor += 1;
                     break;
-                case XMLSystem.ItemType.NormalRazorCharge:
+                case XMLSystem.ItemType.HalfRazor:
                     this.fRazor += 1.0f / 2;
                     break;
-                case XMLSystem.ItemType.SmallRazorCharge:
+                case XMLSystem.ItemType.QuarterRazor:
                     this.fRazor += 1.0f / 4;
                     break;
-                case XMLSystem.ItemType.LargeBombCharge:
+                case XMLSystem.ItemType.OneBomb:
                     this.fBomb += 1;
                     break;
-                case XMLSystem.ItemType.NormalBombCharge:
+                case XMLSystem.ItemType.HalfBomb:
                     this.fBomb += 1.0f / 2;
                     break;
-                case XMLSystem.ItemType.SmallBombCharge:
+                case XMLSystem.ItemType.QuarterBomb:
                     this.fBomb += 1.0f / 4;
                     break;
                 default:
@@ -201,7 +201,7 @@ namespace BlockShooterDX.Design.SideBar
                     {
                         if (BarItem.IsExist(item))
                         {
-                            if (BarItem.State == SideBarItemState.Showing || BarItem.State == SideBarItemState.Silent)
+                            if (BarItem.State == SideBarItemState.Showing || BarItem.State == SideBarItemState.Waiting)
                             {
                                 bReady = false;
                                 break;

@@ -34,7 +34,7 @@ namespace BlockShooterDX.Stage.Action
             // This action turns itself off before relaying, so it fires once per trigger. The
             // targets receive it as their triggering action with no block or ball.
             this.TurnOff();
-            if (this.Type == ActionTriggerType.Action_Run)
+            if (this.Type == ActionTriggerType.On)
             {
                 foreach (var item in this.TargetActions)
                 {

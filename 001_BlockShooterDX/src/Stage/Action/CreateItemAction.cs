@@ -1,4 +1,5 @@
 using XMLSystem;
+using BlockShooterDX.Stage.GameObject;
 
 namespace BlockShooterDX.Stage.Action
 {

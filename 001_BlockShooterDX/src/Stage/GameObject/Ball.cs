@@ -108,11 +108,11 @@ namespace BlockShooterDX.Stage.GameObject
             // are active they cancel and the speed stays 5.
             int nSpeed = 5;
 
-            if (ItemData.IsEffective(ItemType.Item_Speed) && !ItemData.IsEffective(ItemType.Item_Slow))
+            if (ItemData.IsEffective(ItemType.BallSpeedUp) && !ItemData.IsEffective(ItemType.BallSpeedDown))
             {
                 nSpeed = 7;
             }
-            else if (!ItemData.IsEffective(ItemType.Item_Speed) && ItemData.IsEffective(ItemType.Item_Slow))
+            else if (!ItemData.IsEffective(ItemType.BallSpeedUp) && ItemData.IsEffective(ItemType.BallSpeedDown))
             {
                 nSpeed = 3;
             }
@@ -155,7 +155,7 @@ namespace BlockShooterDX.Stage.GameObject
         public override void DrawNext(EffectiveItemData ItemData)
         {
             // With ThroughBall active the ball is not drawn at all.
-            if(ItemData.IsEffective(ItemType.Item_ThroughBall))
+            if(ItemData.IsEffective(ItemType.BallInvisible))
             {
                 return;
             }
@@ -165,11 +165,11 @@ namespace BlockShooterDX.Stage.GameObject
                 return;
             }
 
-            if(ItemData.IsEffective(ItemType.Item_Speed) && !ItemData.IsEffective(ItemType.Item_Slow))
+            if(ItemData.IsEffective(ItemType.BallSpeedUp) && !ItemData.IsEffective(ItemType.BallSpeedDown))
             {
                 DX.DrawRectGraphF(this.fLocationX - this.nSizeX / 2, this.fLocationY - this.nSizeY / 2, 240, 0, 20, 20, this.DesignHandle, 1, 0);
             }
-            else if(ItemData.IsEffective(ItemType.Item_Slow) && !ItemData.IsEffective(ItemType.Item_Speed))
+            else if(ItemData.IsEffective(ItemType.BallSpeedDown) && !ItemData.IsEffective(ItemType.BallSpeedUp))
             {
                 DX.DrawRectGraphF(this.fLocationX - this.nSizeX / 2, this.fLocationY - this.nSizeY / 2, 200, 0, 20, 20, this.DesignHandle, 1, 0);
             }

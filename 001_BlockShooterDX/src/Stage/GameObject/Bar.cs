@@ -30,7 +30,7 @@ namespace BlockShooterDX.Stage.GameObject
             }
 
             //逆向きアイテムが有効かどうか
-            if (!ItemData.IsEffective(ItemType.Item_ReverseControl))
+            if (!ItemData.IsEffective(ItemType.Opposite))
             {
                 if (DX.CheckHitKey(DX.KEY_INPUT_LEFT) == DX.TRUE)
                 {

@@ -100,7 +100,7 @@ namespace BlockShooterDX.Stage.GameObject
                 // HP 2 makes the next ball hit break the block, which releases the held balls
                 // through the break action.
                 nBlockHP = 2;
-                DesignLocation = new System.Drawing.Rectangle(200, 280, 60, 20);
+                DesignLocation = new Rectangle(200, 280, 60, 20);
                 UniqueBallAction = BallAction;
             }
             else
@@ -108,11 +108,11 @@ namespace BlockShooterDX.Stage.GameObject
                 UniqueBallAction.AddBall();
                 if (UniqueBallAction.nNumberOfBalls == 2)
                 {
-                    DesignLocation = new System.Drawing.Rectangle(200, 300, 60, 20);
+                    DesignLocation = new Rectangle(200, 300, 60, 20);
                 }
                 else
                 {
-                    DesignLocation = new System.Drawing.Rectangle(200, 320, 60, 20);
+                    DesignLocation = new Rectangle(200, 320, 60, 20);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace BlockShooterDX.Stage.GameObject
 
             bExist = true;
             nBlockHP = nDefaultHP;
-            DesignLocation = new System.Drawing.Rectangle(nDefaultDesignLocationX, nDefaultDesignLocationY, 60, 20);
+            DesignLocation = new Rectangle(nDefaultDesignLocationX, nDefaultDesignLocationY, 60, 20);
             fAlphaBlendRatio = 1f;
             bNeedDraw = true;
         }
@@ -635,7 +635,7 @@ namespace BlockShooterDX.Stage.GameObject
         /// Overlap test of this block's centre against the rectangle's centre. It uses the full
         /// block size, not half, so the margin is generous.
         /// </summary>
-        public bool IsExistInTheRange(System.Drawing.Rectangle rect)
+        public bool IsExistInTheRange(Rectangle rect)
         {
             if (Math.Abs(rect.X + rect.Width / 2 - fLocationX) <= nSizeX + rect.Width / 2
                 && Math.Abs(rect.Y + rect.Height / 2 - fLocationY) <= nSizeY + rect.Height / 2)

@@ -47,12 +47,12 @@ namespace BlockShooterDX.Stage.GameObject
             // SpeedDown. With both active they cancel out.
             int nBallSpeedAddition = 5;
 
-            if (ItemData.IsEffective(XMLSystem.ItemType.SpeedUp) == true &&
-                ItemData.IsEffective(XMLSystem.ItemType.SpeedDown) == false)
+            if (ItemData.IsEffective(XMLSystem.ItemType.BallSpeedUp) == true &&
+                ItemData.IsEffective(XMLSystem.ItemType.BallSpeedDown) == false)
             {
                 nBallSpeedAddition += 2;
             }
-            else if (ItemData.IsEffective(XMLSystem.ItemType.SpeedDown) == true && ItemData.IsEffective(XMLSystem.ItemType.SpeedUp) == false)
+            else if (ItemData.IsEffective(XMLSystem.ItemType.BallSpeedDown) == true && ItemData.IsEffective(XMLSystem.ItemType.BallSpeedUp) == false)
             {
                 nBallSpeedAddition -= 2;
             }
@@ -96,18 +96,18 @@ namespace BlockShooterDX.Stage.GameObject
 
         public override void DrawNext(Design.SideBar.EffectiveItemData ItemData)
         {
-            if (ItemData.IsEffective(XMLSystem.ItemType.GhostBall) == true)
+            if (ItemData.IsEffective(XMLSystem.ItemType.BallInvisible) == true)
             {
               
             }
             else if (bNeedDraw)
             {
-                if (ItemData.IsEffective(XMLSystem.ItemType.SpeedUp) == true &&
-                    ItemData.IsEffective(XMLSystem.ItemType.SpeedDown) == false)
+                if (ItemData.IsEffective(XMLSystem.ItemType.BallSpeedUp) == true &&
+                    ItemData.IsEffective(XMLSystem.ItemType.BallSpeedDown) == false)
                 {
                     DX.DrawRectGraphF(fLocationX - nSizeX / 2, fLocationY - nSizeY / 2, 240, 0, 20, 20, (int)DesignHandle, 1, 0);
                 }
-                else if (ItemData.IsEffective(XMLSystem.ItemType.SpeedDown) == true && ItemData.IsEffective(XMLSystem.ItemType.SpeedUp) == false)
+                else if (ItemData.IsEffective(XMLSystem.ItemType.BallSpeedDown) == true && ItemData.IsEffective(XMLSystem.ItemType.BallSpeedUp) == false)
                 {
                     DX.DrawRectGraphF(fLocationX - nSizeX / 2, fLocationY - nSizeY / 2, 200, 0, 20, 20, (int)DesignHandle, 1, 0);
                 }

@@ -24,6 +24,15 @@ namespace BlockShooterDX.Stage.GameObject
         }
 
         /// <summary>
+        /// An item moves only through its two other CalculateNext overloads; this reports whether
+        /// it still exists.
+        /// </summary>
+        public override bool CalculateNext(Design.SideBar.EffectiveItemData ItemData, float fCurrentSpeed)
+        {
+            return bExist;
+        }
+
+        /// <summary>
         /// Falls 1 per frame. Returns false when the bar catches it, still leaving bExist true, or
         /// when it drops past 620 and is removed.
         /// </summary>
@@ -41,7 +50,7 @@ namespace BlockShooterDX.Stage.GameObject
                 && fLocationY - 20 <= bar.fLocationY + 10)
             {
                 Stage.CL.PlayEffectSound(EffectSoundNames.ItemGet);
-                if (Type != ItemType.HPUp)
+                if (Type != ItemType.ScoreUp)
                 {
                     Stage.AddScore(100, new FloatPoint(fLocationX, fLocationY));
                 }
@@ -64,7 +73,7 @@ namespace BlockShooterDX.Stage.GameObject
         /// remaining gap each frame, so it arrives in 30 frames. Returns false when done and stops
         /// drawing.
         /// </summary>
-        public bool CalculateNext(System.Drawing.Point pDestination)
+        public bool CalculateNext(Point pDestination)
         {
             fLocationX += (pDestination.X - fLocationX) / nMoveTimeLeft;
             fLocationY += (pDestination.Y - fLocationY) / nMoveTimeLeft;
