@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Designer
 {
-  public class DesignerWindowBase : Form
+  public partial class DesignerWindowBase : Form
   {
     protected bool bForbitReviseData;    //データの更新を禁止するかどうか
 

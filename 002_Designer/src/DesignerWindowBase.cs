@@ -6,7 +6,7 @@ namespace Designer
     /// <summary>
     /// 全ウィンドウのベースクラス
     /// </summary>
-    public class DesignerWindowBase : Form
+    public partial class DesignerWindowBase : Form
     {
         /// <summary>
         /// Every designer window derives from this; the flag starts false.

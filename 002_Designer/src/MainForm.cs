@@ -99,37 +99,37 @@ namespace Designer
                 default:
                     return;
 
-                case 0:this.CurrentStage.CreateBlock(BlockType.Environment); return;
+                case 0:this.CurrentStage.CreateBlock(BlockType.SolidBlock); return;
 
-                case 1:this.CurrentStage.CreateBlock(BlockType.Enemy); return;
+                case 1:this.CurrentStage.CreateBlock(BlockType.DefaultBlock1); return;
 
-                case 2:this.CurrentStage.CreateBlock(BlockType.Item); return;
+                case 2:this.CurrentStage.CreateBlock(BlockType.DefaultBlock2); return;
 
-                case 3:this.CurrentStage.CreateBlock(BlockType.Script); return;
+                case 3:this.CurrentStage.CreateBlock(BlockType.DefaultBlock3); return;
 
-                case 4:this.CurrentStage.CreateBlock(BlockType.StageMove); return;
+                case 4:this.CurrentStage.CreateBlock(BlockType.DefaultBlock4); return;
 
-                case 5:this.CurrentStage.CreateBlock(BlockType.DetectStageMove); return;
+                case 5:this.CurrentStage.CreateBlock(BlockType.DefaultBlock5); return;
 
-                case 6:this.CurrentStage.CreateBlock(BlockType.BackgroundUFO); return;
+                case 6:this.CurrentStage.CreateBlock(BlockType.DefaultBlock6); return;
 
-                case 7:this.CurrentStage.CreateBlock(BlockType.ParalaxBackground); return;
+                case 7:this.CurrentStage.CreateBlock(BlockType.DefaultBlock7); return;
 
-                case 8:this.CurrentStage.CreateBlock(BlockType.FloatingSnowMan); return;
+                case 8:this.CurrentStage.CreateBlock(BlockType.DefaultBlock8); return;
 
-                case 9: this.CurrentStage.CreateBlock(BlockType.PixelPlayerStart); return;
+                case 9: this.CurrentStage.CreateBlock(BlockType.ItemBlock); return;
 
-                case 10: this.CurrentStage.CreateBlock(BlockType.PixelPlayerEnd); return;
+                case 10: this.CurrentStage.CreateBlock(BlockType.BombBlock); return;
 
-                case 11: this.CurrentStage.CreateBlock(BlockType.PixelNextOnlyOnce); return;
+                case 11: this.CurrentStage.CreateBlock(BlockType.SwitchBlock); return;
 
-                case 12: this.CurrentStage.CreateBlock(BlockType.PixelNextOnMove); return;
+                case 12: this.CurrentStage.CreateBlock(BlockType.BallBlock1); return;
 
-                case 13: this.CurrentStage.CreateBlock(BlockType.PixelNextOnDestroy); return;
+                case 13: this.CurrentStage.CreateBlock(BlockType.BallBlock2); return;
 
-                case 14: this.CurrentStage.CreateBlock(BlockType.StageText); return;
+                case 14: this.CurrentStage.CreateBlock(BlockType.BallBlock3); return;
 
-                case 15: this.CurrentStage.CreateBlock(BlockType.BackgroundFX); return;
+                case 15: this.CurrentStage.CreateBlock(BlockType.WarpBlock); return;
             }
         }
 

@@ -189,13 +189,13 @@ namespace Designer
 
 					switch ((XT as XMLBlockTrigger).TriggerType)
 					{
-						case TriggerBlockState.Start:
+						case TriggerBlockState.B:
 							Triggers.Add(new TriggerObject(TriggerBlock.BTriggerElement, TriggerAction));
 							break;
-						case TriggerBlockState.Hit:
+						case TriggerBlockState.H:
 							Triggers.Add(new TriggerObject(TriggerBlock.HTriggerElement, TriggerAction));
 							break;
-						case TriggerBlockState.Die:
+						case TriggerBlockState.N:
 							Triggers.Add(new TriggerObject(TriggerBlock.NTriggerElement, TriggerAction));
 							break;
 					}
@@ -341,13 +341,13 @@ namespace Designer
 							BlockTriggerElement BTE = (TO.Trigger as BlockTriggerElement);
 							switch (BTE.State)
 							{
-								case TriggerBlockState.Start:
+								case TriggerBlockState.B:
 									TemplateTOs.Add(new TriggerObject(TemplateBlocks[Blocks.IndexOf(BTE.Block)].BTriggerElement, TemplateActions[Actions.IndexOf(TO.Action)]));
 									break;
-								case TriggerBlockState.Hit:
+								case TriggerBlockState.H:
 									TemplateTOs.Add(new TriggerObject(TemplateBlocks[Blocks.IndexOf(BTE.Block)].HTriggerElement, TemplateActions[Actions.IndexOf(TO.Action)]));
 									break;
-								case TriggerBlockState.Die:
+								case TriggerBlockState.N:
 									TemplateTOs.Add(new TriggerObject(TemplateBlocks[Blocks.IndexOf(BTE.Block)].NTriggerElement, TemplateActions[Actions.IndexOf(TO.Action)]));
 									break;
 							}
@@ -1061,17 +1061,17 @@ namespace Designer
 			{
 				if (SearchTriggerObject(DB.BTriggerElement).Contains(action))
 				{
-					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.Start });
+					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.B });
 				}
 
 				if (SearchTriggerObject(DB.HTriggerElement).Contains(action))
 				{
-					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.Hit });
+					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.H });
 				}
 
 				if (SearchTriggerObject(DB.NTriggerElement).Contains(action))
 				{
-					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.Die });
+					TBs.Add(new TriggerBlock { Block = DB, State = TriggerBlockState.N });
 				}
 			}
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Designer.Blocks;
 using XMLSystem;
-using XMLSystem.Enumerable;
 
 namespace Designer.Actions
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Designer;
 using Designer.Blocks;
-using Designer.Blocks.BlockEffect;
 
 namespace Designer.Actions
 {

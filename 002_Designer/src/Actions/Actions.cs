@@ -234,25 +234,25 @@ namespace Designer.Actions
             S += "[ア]" + base.ToString();
             switch (Type)
             {
-                case ItemType.BallSpeedUP:
+                case ItemType.BallSpeedUp:
                     S += "ボール速度↑";
                     break;
-                case ItemType.BallSpeedDOWN:
+                case ItemType.BallSpeedDown:
                     S += "ボール速度↓";
                     break;
                 case ItemType.ScoreUp:
                     S += "得点";
                     break;
-                case ItemType.OperationRevear:
+                case ItemType.Opposite:
                     S += "操作反転";
                     break;
-                case ItemType.DummyBall:
+                case ItemType.DammyBall:
                     S += "偽ボール";
                     break;
-                case ItemType.InvisibleBall:
+                case ItemType.BallInvisible:
                     S += "ボール不可視";
                     break;
-                case ItemType.Invincible:
+                case ItemType.Shield:
                     S += "無敵状態";
                     break;
                 case ItemType.OneLife:
@@ -273,19 +273,19 @@ namespace Designer.Actions
                 case ItemType.QuarterBomb:
                     S += "+1/4ボム";
                     break;
-                case ItemType.OneLaser:
+                case ItemType.OneRazor:
                     S += "+1レーザー";
                     break;
-                case ItemType.HalfLaser:
+                case ItemType.HalfRazor:
                     S += "+1/2レーザー";
                     break;
-                case ItemType.QuarterLaser:
+                case ItemType.QuarterRazor:
                     S += "+1/4レーザー";
                     break;
-                case ItemType.GameSpeedUP:
+                case ItemType.GameSpeedUp:
                     S += "ゲーム速度↑";
                     break;
-                case ItemType.GameSpeedDOWN:
+                case ItemType.GameSpeedDown:
                     S += "ゲーム速度↓";
                     break;
             }

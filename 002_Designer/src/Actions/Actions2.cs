@@ -68,13 +68,13 @@ namespace Designer.Actions
                 {
                     switch (Element.State)
                     {
-                        case TriggerBlockState.Broken:
+                        case TriggerBlockState.B:
                             B = true;
                             return true;
-                        case TriggerBlockState.Hitted:
+                        case TriggerBlockState.H:
                             H = true;
                             return true;
-                        case TriggerBlockState.Non:
+                        case TriggerBlockState.N:
                             N = true;
                             return true;
                     }

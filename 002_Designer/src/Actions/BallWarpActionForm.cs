@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using XMLSystem;
-using XMLSystem.Enumerable;
 
 namespace Designer.Actions
 {

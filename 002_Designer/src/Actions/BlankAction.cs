@@ -24,7 +24,7 @@ namespace Designer.Actions
         public BlankAction(Stage stage, bool bUnique)
             : base(stage, bUnique)
         {
-            Type = ActionTriggerType.Anytime;
+            Type = ActionTriggerType.On;
             // The default of 30 matches the 30-frame minimum that BlankActionForm.IsValid
             // requires.
             this.nDelay = 30;

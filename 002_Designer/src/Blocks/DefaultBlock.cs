@@ -84,7 +84,7 @@ namespace Designer.Blocks
 
             this.Type = Block.Type;
             // Types from ItemBlock upward get a strength of 2; lower types use their own numeric
-            // value, so Undestroyable must sit at 0 to get the unbreakable strength that
+            // value, so SolidBlock must sit at 0 to get the unbreakable strength that
             // ShowExplanation reports.
             if ((int)this.Type >= (int)BlockType.ItemBlock)
             {
@@ -161,10 +161,10 @@ namespace Designer.Blocks
         private void CommonInitializeFunc()
         {
             // Every constructor calls this so all four trigger elements are never null.
-            HTriggerElement = new BlockTriggerElement(this, TriggerBlockState.Half);
-            BTriggerElement = new BlockTriggerElement(this, TriggerBlockState.Break);
-            NTriggerElement = new BlockTriggerElement(this, TriggerBlockState.New);
-            OTriggerElement = new BlockTriggerElement(this, TriggerBlockState.None);
+            HTriggerElement = new BlockTriggerElement(this, TriggerBlockState.H);
+            BTriggerElement = new BlockTriggerElement(this, TriggerBlockState.B);
+            NTriggerElement = new BlockTriggerElement(this, TriggerBlockState.N);
+            OTriggerElement = new BlockTriggerElement(this, TriggerBlockState.O);
 
             // Placeholder ID until GetXMLData assigns the saved one.
             this.sBlockID = "No ID";
@@ -210,23 +210,23 @@ namespace Designer.Blocks
         {
             switch (Type)
             {
-                case BlockType.Undestroyable:
+                case BlockType.SolidBlock:
                     return "破壊不能ブロック";
-                case BlockType.Normal1:
+                case BlockType.DefaultBlock1:
                     return "通常ブロック1";
-                case BlockType.Normal2:
+                case BlockType.DefaultBlock2:
                     return "通常ブロック2";
-                case BlockType.Normal3:
+                case BlockType.DefaultBlock3:
                     return "通常ブロック3";
-                case BlockType.Normal4:
+                case BlockType.DefaultBlock4:
                     return "通常ブロック4";
-                case BlockType.Normal5:
+                case BlockType.DefaultBlock5:
                     return "通常ブロック5";
-                case BlockType.Normal6:
+                case BlockType.DefaultBlock6:
                     return "通常ブロック6";
-                case BlockType.Normal7:
+                case BlockType.DefaultBlock7:
                     return "通常ブロック7";
-                case BlockType.Normal8:
+                case BlockType.DefaultBlock8:
                     return "通常ブロック8";
                 case BlockType.ItemBlock:
                     return "アイテムブロック";

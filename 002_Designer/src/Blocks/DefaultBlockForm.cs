@@ -77,9 +77,9 @@ namespace Designer.Blocks
             };
             // Must be created before ReviseData below, which clears it.
             this.TriggerActions = new HashSet<ActionBase>();
-            // Depends on the declared order of ObjectType. Blocks outside this range get empty
+            // Depends on the declared order of BlockType. Blocks outside this range get empty
             // lists and the "not set" movement label.
-            if ((Block.Type >= ObjectType.BrickCommon) && (Block.Type <= ObjectType.BrickConveyer))
+            if ((Block.Type >= BlockType.SolidBlock) && (Block.Type <= BlockType.WarpBlock))
             {
                 this.ReviseData();
             }
@@ -580,10 +580,10 @@ namespace Designer.Blocks
                 this.listBox4.Items.Clear();
                 this.UniqueLineAction = null;
                 this.TriggerActions.Clear();
-                List<ActionBase> list = this.Stage.SearchActionTarget(this.Block);
-                List<ActionBase> list2 = this.Stage.SearchTriggerObject(this.Block.BTriggerElement);
-                List<ActionBase> list3 = this.Stage.SearchTriggerObject(this.Block.HTriggerElement);
-                List<ActionBase> list4 = this.Stage.SearchTriggerObject(this.Block.NTriggerElement);
+                IEnumerable<ActionBase> list = this.Stage.SearchActionTarget(this.Block);
+                IEnumerable<ActionBase> list2 = this.Stage.SearchTriggerObject(this.Block.BTriggerElement);
+                IEnumerable<ActionBase> list3 = this.Stage.SearchTriggerObject(this.Block.HTriggerElement);
+                IEnumerable<ActionBase> list4 = this.Stage.SearchTriggerObject(this.Block.NTriggerElement);
                 // TriggerActions keeps every action that targets the block, including native ones.
                 // listBox1 shows only the non-native ones, so the block's own movement can be
                 // edited only through the movement button.
