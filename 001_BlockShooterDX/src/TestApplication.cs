@@ -123,11 +123,12 @@ namespace BlockShooterDX
                 {
                     System.Xml.Serialization.XmlSerializer serializer =
                         new System.Xml.Serialization.XmlSerializer(typeof(Setting));
-                    System.IO.FileStream fs = new System.IO.FileStream(
-                        Environment.CurrentDirectory + "\\setting.dat", System.IO.FileMode.Open);
-                    var SettingData = (Setting)serializer.Deserialize(fs);
-                    fs.Close();
-                    return SettingData;
+                    // Closed also when Deserialize throws, so that the defaults can be written over it.
+                    using (System.IO.FileStream fs = new System.IO.FileStream(
+                        Environment.CurrentDirectory + "\\setting.dat", System.IO.FileMode.Open))
+                    {
+                        return (Setting)serializer.Deserialize(fs);
+                    }
                 }
                 catch
                 {

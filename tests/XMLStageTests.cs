@@ -1,7 +1,0 @@
-using Xunit;
-
-public class XMLStageTests
-{
-    [Fact]
-    public void Placeholder() { }
-}
