@@ -79,7 +79,7 @@ namespace Designer.Blocks
             this.TriggerActions = new HashSet<ActionBase>();
             // Depends on the declared order of BlockType. Blocks outside this range get empty
             // lists and the "not set" movement label.
-            if ((Block.Type >= BlockType.SolidBlock) && (Block.Type <= BlockType.WarpBlock))
+            if ((Block.Type >= BlockType.SolidBlock) && (Block.Type <= BlockType.DefaultBlock8))
             {
                 this.ReviseData();
             }
