@@ -77,8 +77,9 @@ namespace Designer.Blocks
             };
             // Must be created before ReviseData below, which clears it.
             this.TriggerActions = new HashSet<ActionBase>();
-            // Depends on the declared order of BlockType. Blocks outside this range get empty
-            // lists and the "not set" movement label.
+            // Depends on the declared order of BlockType: the plain blocks SolidBlock to
+            // DefaultBlock8. Item, bomb and ball forms call ReviseData once their own controls
+            // exist. Other blocks get empty lists and the "not set" movement label.
             if ((Block.Type >= BlockType.SolidBlock) && (Block.Type <= BlockType.DefaultBlock8))
             {
                 this.ReviseData();
