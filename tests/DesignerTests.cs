@@ -12,7 +12,7 @@ using Xunit;
 
 // The Designer's jobs, driven through MainForm's menus, buttons and dialogs (needs a display:
 // xvfb-run). Stage reads the real pointer, so the pointer is put where a user would click.
-public class DesignerTests
+public partial class DesignerTests
 {
     // Runs act on the first visible form that matches, from inside the modal loop showing it.
     static Timer When(Func<Form, bool> match, Action<Form> act)

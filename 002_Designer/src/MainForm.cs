@@ -253,7 +253,15 @@ namespace Designer
             if (d.ShowDialog() != DialogResult.Cancel)
             {
                 // Unlike opening, the template goes to the current stage instead of replacing it.
-                CurrentStage.StartTemplate(XMLStage.Load(d.FileName));
+                // A file that is not a stage adds nothing.
+                try
+                {
+                    CurrentStage.StartTemplate(XMLStage.Load(d.FileName));
+                }
+                catch
+                {
+                    return;
+                }
             }
         }
 
