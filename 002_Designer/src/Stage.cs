@@ -1103,6 +1103,7 @@ namespace Designer
 		{
 			this.RemoveActionTarget(Action);
 			this.RemoveTriggerObject(Action);
+			TriggerObjectList.RemoveWhere(obj => obj.Trigger.Equals(Action));
 			Actions.Remove(Action);
 		}
 
@@ -1341,7 +1342,7 @@ namespace Designer
 				//全ての行動において使われていない場合
 				if (flag == false)
 				{
-					this.Actions.Remove(BA as ActionBase);
+					RemoveAction(BA);
 				}
 			}
 

@@ -19,8 +19,8 @@ namespace Designer.Actions
             : base(Stage, Action)
         {
             InitializeComponent();
-            ReviseData();
             textBox1.Text = "30";
+            ReviseData();
         }
         #endregion
 
@@ -62,8 +62,9 @@ namespace Designer.Actions
                     MessageBox.Show("遅延実行には30フレーム以上の値を入力してください。", "エラー");
                     return false;
                 }
+                return true;
             }
-            return true;
+            return false;
         }
 
         private void AddActionButton_Click(object sender, EventArgs e)
