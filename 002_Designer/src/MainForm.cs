@@ -356,10 +356,12 @@ namespace Designer
                 }
                 this.CurrentStage.SaveXML(Environment.CurrentDirectory + "\\" + builder.ToString());
                 // The path is quoted so a directory containing spaces stays one argument.
-                Process proc = Process.Start(Environment.CurrentDirectory + "\\BlockShooter.exe", "\"" + Environment.CurrentDirectory + "\\" + builder.ToString() + "\"");
+                Process proc = Process.Start(Path.Combine(Environment.CurrentDirectory, "BlockShooter.exe"), "\"" + Environment.CurrentDirectory + "\\" + builder.ToString() + "\"");
                 // The editor is hidden while the game runs. WaitForExit blocks this UI thread
                 // until the game closes.
                 this.Visible = false;
+                // Under Mono the hide reaches the screen only when messages are handled.
+                Application.DoEvents();
                 proc.WaitForExit();
                 this.Visible = true;
                 // The preview file is deleted after the game exits, if it still exists.
