@@ -114,6 +114,7 @@ namespace BlockShooterDX.Menu
                     CurrentState = MenuState.Starting;
                     nErrorLength = 300;
                     ErrorContent = ErrorEnum.XMLError;
+                    bError = false;
                     return true;
                 }
                 else
