@@ -18,6 +18,8 @@ public partial class DesignerTests
         File.WriteAllText(keys, "NONE 70\n");
         using var m = Open();
         NewStage(m, "1000");
+        Environment.CurrentDirectory = GameRun.Folder;
+        BlockShooterDX.TestApplication.SaveSettingData(new BlockShooterDX.Setting()); // the game writes one when missing
         var before = Directory.GetFiles(GameRun.Folder);
         try
         {
