@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,5 +34,25 @@ static class GameRun
             Console.SetOut(OldOut);
         }
         return Out.ToString();
+    }
+
+    /// <summary>
+    /// Starts the stand-in on a new key script, as Main does, once the reader has queued every
+    /// line (so that the first frames stepped see the script from its start); returns what it prints.
+    /// </summary>
+    public static StringWriter Keys(string Keys)
+    {
+        var In = new StringReader(Keys.Replace(";", "\n"));
+        var Out = new StringWriter();
+        Environment.CurrentDirectory = Folder;
+        Console.SetIn(In);
+        Console.SetOut(Out);
+        DxLibDLL.DX.DxLib_Init();
+        while (In.Peek() != -1)
+        {
+            Thread.Sleep(1);
+        }
+        Thread.Sleep(20);
+        return Out;
     }
 }

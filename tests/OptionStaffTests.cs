@@ -36,14 +36,10 @@ public class OptionStaffTests
         }
         var OldIn = Console.In;
         var OldOut = Console.Out;
-        var Out = new StringWriter();
         var Played = new List<string>();
-        Environment.CurrentDirectory = GameRun.Folder;
-        Console.SetIn(new StringReader((Keys + "X;NONE 150").Replace(";", "\n")));
-        Console.SetOut(Out);
+        var Out = GameRun.Keys(Keys + "X;NONE 150");
         try
         {
-            DX.DxLib_Init();
             var CL = new ContentLoader(new Setting());
             var Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var BGM = (int[])typeof(ContentLoader).GetField("arrBGM", Flags).GetValue(CL);

@@ -35,11 +35,7 @@ public class StageSelectTests : IDisposable
     /// <summary>Runs the screen's frames as the game loop does with a new key script, until sUntil is printed; returns the print.</summary>
     static string Play(DisplayBase Menu, string Keys, int nFrames, string sUntil = "\0")
     {
-        var Screen = new StringWriter();
-        Console.SetIn(new StringReader(Keys.Replace(";", "\n")));
-        Console.SetOut(Screen);
-        DX.DxLib_Init();
-        Thread.Sleep(100);
+        var Screen = GameRun.Keys(Keys);
         for (int i = 0; i < nFrames && !Screen.ToString().Contains(sUntil); i++)
         {
             Menu.CalculateNext();

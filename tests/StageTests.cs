@@ -75,11 +75,7 @@ public class StageTests : IDisposable
     /// <summary>Builds the saved stage as StageLoader does, with the key script for the stand-in.</summary>
     NormalStage Build(XMLStage Stage, string Keys)
     {
-        Environment.CurrentDirectory = GameRun.Folder;
-        Console.SetIn(new StringReader(Keys.Replace(";", "\n")));
-        Console.SetOut(Screen = new StringWriter());
-        DX.DxLib_Init();
-        Thread.Sleep(100);
+        Screen = GameRun.Keys(Keys);
         var CL = new ContentLoader(new Setting());
         return new NormalStage(CL, XMLStage.Load(Save(Stage)), new BlockShooterDX.Design.ModernDesign(CL));
     }

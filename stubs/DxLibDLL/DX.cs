@@ -49,20 +49,22 @@ namespace DxLibDLL
         public static int DxLib_Init()
         {
             TextReader Input = Console.In;
+            var Queue = new Queue<int[]>();
             lock (Lock)
             {
-                KeyQueue = new Queue<int[]>();
+                KeyQueue = Queue;
                 bInputEnded = false;
                 nFrame = 0;
                 LastPrinted = "";
                 DrawnTexts = new List<string>();
             }
-            var Reader = new Thread(() => ReadKeys(Input)) { IsBackground = true };
+            var Reader = new Thread(() => ReadKeys(Input, Queue)) { IsBackground = true };
             Reader.Start();
             return 0;
         }
 
-        static void ReadKeys(TextReader Input)
+        // A reader fills only the queue of its own DxLib_Init.
+        static void ReadKeys(TextReader Input, Queue<int[]> Queue)
         {
             string Line;
             while ((Line = Input.ReadLine()) != null)
@@ -74,9 +76,9 @@ namespace DxLibDLL
                 {
                     continue;
                 }
-                lock (Lock) { KeyQueue.Enqueue(new[] { nKey, nFrames }); }
+                lock (Lock) { Queue.Enqueue(new[] { nKey, nFrames }); }
             }
-            lock (Lock) { bInputEnded = true; }
+            lock (Lock) { bInputEnded |= Queue == KeyQueue; }
         }
 
         public static int DxLib_End() { return 0; }
