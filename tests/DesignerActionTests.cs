@@ -15,20 +15,8 @@ using Timer = System.Windows.Forms.Timer;
 
 // The Designer's actions and triggers, driven through the block and action dialogs (needs a
 // display: xvfb-run); the saved file is read back by the Designer and by the game's StageCreator.
-public class DesignerActionTests
+public partial class DesignerTests
 {
-    static Timer When(Func<Form, bool> match, Action<Form> act)
-    {
-        var t = new Timer { Interval = 50 };
-        t.Tick += (s, e) =>
-        {
-            var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
-            if (f != null) { t.Dispose(); act(f); }
-        };
-        t.Start();
-        return t;
-    }
-    // A field or property of any class on o's chain, private ones included.
     static object F(object o, string n)
     {
         for (var t = o.GetType(); t != null; t = t.BaseType)
@@ -69,7 +57,6 @@ public class DesignerActionTests
         foreach (var t in Triggers) s.AddTriggerObject(a, t);
         return a;
     }
-    static string Tmp() => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
     [Fact]
     public void BlockDialogAddsNewAndExistingActionsToItsStatesAndSpecialBlocksBringTheirOwn()
