@@ -156,12 +156,12 @@ namespace BlockShooterDX.Design.SideBar
 
         public void AddItem(Item item)
         {
-            // Every item is added to ItemList, including Hole and charge items.
+            // Every item is added to ItemList, including ScoreUp and charge items.
             this.ItemList.Add(item);
 
             switch (item.Type)
             {
-                // Hole returns early and changes no counter.
+                // ScoreUp returns early and changes no counter.
                 case XMLSystem.ItemType.ScoreUp:
                     return;
                 case XMLSystem.ItemType.OneLife:
