@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Designer;
+using Designer.Actions;
 using Designer.Blocks;
 using Designer.Forms;
 using XMLSystem;
@@ -108,6 +109,30 @@ public partial class DesignerTests
         });
         Find<Button>(m, "button1").PerformClick();
         Assert.Equal(5, item.nBlockHP);
+    }
+
+    // The pointer rests on the item block: after the timer's fifth still tick its explanation
+    // shows; moved on to empty grid, it goes and nothing else shows.
+    [Fact]
+    public void RestingOnABlockShowsItsExplanationAndEmptyGridNothing()
+    {
+        using var m = Open();
+        NewStage(m, "1000");
+        var s = StageOf(m);
+        Place(m, s, 30, 30, 9);
+        var tip = (ToolTip)typeof(Stage).GetField("toolTip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+        var window = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tip);
+        void Rest(int x, int y) { Pointer(s, x, y); for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(1);) Application.DoEvents(); }
+        Rest(30, 30);
+        Assert.True(window.Visible);
+        Assert.Equal("アイテムブロック(強度：2)\n●このブロックについて\n、ボールが当たり破壊された時\n、ボール以外の理由により破壊された時\nに、\n", window.Text);
+        Rest(230, 230);
+        Assert.False(window.Visible);
+        // A blank action also starting the item action keeps the block's wording.
+        var blank = new BlankAction(s, false);
+        s.AddAction(blank);
+        s.AddTriggerObject(s.SearchActionTarget(s.Blocks.Single()).Single(), blank);
+        Assert.Equal(window.Text, s.Blocks.Single().ShowExplanation());
     }
 
     [Fact]

@@ -1083,8 +1083,16 @@ namespace Designer
 
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
+			this.timer1 = new System.Windows.Forms.Timer(this.components);
+			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
 			this.SuspendLayout();
+			// 
+			// timer1
+			// 
+			this.timer1.Enabled = true;
+			this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
 			// 
 			// Stage
 			// 
@@ -1096,6 +1104,10 @@ namespace Designer
 			((System.ComponentModel.ISupportInitialize)(this)).EndInit();
 			this.ResumeLayout(false);
 		}
+
+		private System.ComponentModel.IContainer components;
+		private System.Windows.Forms.Timer timer1;
+		private System.Windows.Forms.ToolTip toolTip1;
 
 		#endregion
 
@@ -1385,6 +1397,7 @@ namespace Designer
 			{
 				nMouseInterval = 0;
 				pPrevMousePositionForExplanation = new Point(now.X, now.Y);
+				toolTip1.Hide(this);
 			}
 
 			// Counts timer ticks while the mouse stays still in Default state. The fifth tick is
@@ -1394,6 +1407,10 @@ namespace Designer
 				if (nMouseInterval == 5)
 				{
 					DefaultBlock isEx = IsBlockExist(ConvertToUserLocation10(this.PointToClient(Control.MousePosition)));
+					if (isEx != null)
+					{
+						toolTip1.Show(isEx.ShowExplanation(), this, now.X + 16, now.Y + 16);
+					}
 				}
 			}
 
@@ -1402,6 +1419,10 @@ namespace Designer
 		protected override void Dispose(bool disposing)
 		{
 			// Bitmaps are released after the control, including the one set as this.Image.
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
 			base.Dispose(disposing);
 
 			CurrentOutputImage.Dispose();

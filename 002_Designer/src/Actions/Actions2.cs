@@ -84,12 +84,12 @@ namespace Designer.Actions
         }
 
         /// <summary>
-        /// A BlankAction element is always absorbed and switches the explanation to action mode,
-        /// where ToString returns an empty string.
+        /// A BlankAction element is always absorbed. It switches the explanation to action mode,
+        /// where ToString returns an empty string, only while no block's wording has been taken.
         /// </summary>
         private bool ActionTriggerElementProcessor(BlankAction Element)
         {
-            Type = TriggerExplanationType.Action;
+            if (TriggerBlock == null) Type = TriggerExplanationType.Action;
             return true;
         }
 
