@@ -237,28 +237,29 @@ namespace XMLSystem
         }
 
         /// <summary>
-        /// FileMode.Create overwrites an existing file; if Serialize throws, the stream is not
-        /// closed and a partial file may remain.
+        /// FileMode.Create overwrites an existing file; if Serialize throws, the stream is still
+        /// closed, but a partial file may remain.
         /// </summary>
         public void Save(String sFileName)
         {
             XmlSerializer s = new XmlSerializer(typeof(XMLStage));
-            FileStream fs = new FileStream(sFileName, FileMode.Create);
-            s.Serialize(fs, this);
-            fs.Close();
+            using (FileStream fs = new FileStream(sFileName, FileMode.Create))
+            {
+                s.Serialize(fs, this);
+            }
         }
 
         /// <summary>
-        /// Throws if the file is missing or does not match this schema; the stream stays open when
-        /// Deserialize throws.
+        /// Throws if the file is missing or does not match this schema; the file is opened for
+        /// reading only, and closed also when Deserialize throws.
         /// </summary>
         public static XMLStage Load(String sFileName)
         {
             XmlSerializer s = new XmlSerializer(typeof(XMLStage));
-            FileStream fs = new FileStream(sFileName, FileMode.Open);
-            XMLStage Ret = (XMLStage)s.Deserialize(fs);
-            fs.Close();
-            return Ret;
+            using (FileStream fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read))
+            {
+                return (XMLStage)s.Deserialize(fs);
+            }
         }
     }
 }
