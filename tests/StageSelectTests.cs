@@ -75,6 +75,30 @@ public class StageSelectTests : IDisposable
     }
 
     [Fact]
+    public void ACorruptSaveStartsFreshAndIsWrittenOver()
+    {
+        var CL = new ContentLoader(new Setting());
+        File.WriteAllText(Save, "not xml");
+        new GameModeMenu(CL);
+        Assert.Contains("Name=\"Stage1\" UnLocked=\"true\"", File.ReadAllText(Save));
+
+        Directory.CreateDirectory(User);
+        new XMLStage().Save(Path.Combine(User, "One.xml"));
+        File.WriteAllText(Path.Combine(User, "save.dat"), "not xml");
+        new UserModeMenu(CL);
+        Assert.Contains("Name=\"One\"", File.ReadAllText(Path.Combine(User, "save.dat")));
+    }
+
+    [Fact]
+    public void RightFromTheLastStageOfAShortPageChoosesPrevPage()
+    {
+        Directory.CreateDirectory(User);
+        for (int i = 0; i < 5; i++) new XMLStage().Save(Path.Combine(User, "S" + i + ".xml"));
+        string Screen = Play(new UserModeMenu(new ContentLoader(new Setting())), "NONE 60;DOWN;NONE 10;DOWN;NONE 10;DOWN;NONE 10;DOWN;NONE 10;RIGHT;NONE 30", 200);
+        Assert.EndsWith("前ページを表示します。\n", Screen);
+    }
+
+    [Fact]
     public void UserModeListsTheFilesKeepsProgressByMd5AndShowsTheXmlError()
     {
         var CL = new ContentLoader(new Setting { UserMode = UserModeDesignSelection.Antique });

@@ -130,7 +130,8 @@ public class StageTests : IDisposable
         string sBad = Path.Combine(Path.GetTempPath(), "NotAStage.xml");
         File.WriteAllText(sBad, "<Foo><Bar /></Foo>");
         Assert.DoesNotContain("Ready?", GameRun.Run("NONE 100", sBad));
-        Assert.Equal("", GameRun.Run("NONE 100", sBad + ".missing"));
+        // A missing file opens the title menu instead.
+        Assert.Contains("Start Game", GameRun.Run("NONE 100", sBad + ".missing"));
     }
 
     [Fact]
@@ -277,19 +278,35 @@ public class StageTests : IDisposable
 
         // A ball deep inside a block is held there and comes out when the block breaks.
         var Hold = Find(Stage, "hold");
+        var Bar = Stage.CurrentBar;
         Assert.False(Hold.Judge(NewBall(Stage, Hold.fLocationX, Hold.fLocationY, 0, 1)));
         Assert.Equal(2, Hold.nBlockHP);
         Hold.DeleteBlockOutside();
         Step(Stage, 1);
         Assert.Contains(Stage.GetBallList(), b => Math.Abs(b.fLocationX - Hold.fLocationX) < 1);
+        // Regenerated, it holds nothing: the next ball held starts anew at HP 2.
+        Step(Stage, 30);
+        Hold.Regenerate(new System.Collections.Generic.List<Ball>(), Bar);
+        Assert.False(Hold.Judge(NewBall(Stage, Hold.fLocationX, Hold.fLocationY, 0, 1)));
+        Assert.Equal(2, Hold.nBlockHP);
 
-        var Bar = Stage.CurrentBar;
         var Down = NewBall(Stage, Bar.fLocationX, Bar.fLocationY - 18, 0, 1);
         Bar.Judge(Down);
         Assert.True(Down.dCurrentDirectionY < 0);
         var Left = NewBall(Stage, 12, 300, -1, 0);
         Left.CalculateNext(Stage.DesignSet.SideBar.EffectiveData, 0);
         Assert.Equal(new[] { 10f, 1f }, new[] { Left.fLocationX, (float)Left.dCurrentDirectionX });
+    }
+
+    [Fact]
+    public void BlocksListedBottomUpAreJoinedToTheBlockInTheRowBelow()
+    {
+        var Stage = Build(NewStage(300, Block("lo", BlockType.DefaultBlock2, 2, 120, 300), Block("hi", BlockType.DefaultBlock2, 2, 120, 280)), "");
+        Step(Stage, 121);
+        BlockBase Lo = Find(Stage, "lo"), Hi = Find(Stage, "hi");
+        Assert.Same(Lo, Hi.DownBlock);
+        Assert.Same(Hi, Lo.TopBlock);
+        Assert.Null(Hi.TopBlock);
     }
 
     [Fact]

@@ -237,7 +237,7 @@ namespace BlockShooterDX
             {
                 // Non loads nothing and stops the track that is currently playing instead.
                 case (int)BGMNames.NoMusic:
-                    DX.StopMusicMem(this.arrBGM[(int)this.CurrentBGM]);
+                    DX.StopSoundMem(this.arrBGM[(int)this.CurrentBGM]);
                     break;
                 case (int)BGMNames.Opening:
                     this.arrBGM[(int)BGMNames.Opening] = DX.LoadSoundMem("Sound\\BGM\\cyrf_misty_memories.mp3");

@@ -34,15 +34,15 @@ namespace BlockShooterDX
             try
             {
                 XmlSerializer Serializer = new XmlSerializer(typeof(XMLStage));
-                FileStream StageFile = new FileStream(sFileName, FileMode.Open);
-                // DTD processing is prohibited and no resolver is set, so a stage file cannot pull
-                // in external entities.
-                XmlReader StageReader = XmlReader.Create(StageFile, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
-                XMLStage LoadedStage = (XMLStage)Serializer.Deserialize(StageReader);
-                // The stream is closed only on success; when Deserialize throws, the catch returns
-                // without closing it.
-                StageFile.Close();
-                return LoadedStage;
+                // The stream is closed also when Deserialize throws.
+                using (FileStream StageFile = new FileStream(sFileName, FileMode.Open))
+                {
+                    // DTD processing is prohibited and no resolver is set, so a stage file cannot
+                    // pull in external entities.
+                    XmlReader StageReader = XmlReader.Create(StageFile, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
+                    XMLStage LoadedStage = (XMLStage)Serializer.Deserialize(StageReader);
+                    return LoadedStage;
+                }
             }
             catch
             {

@@ -27,8 +27,8 @@ namespace BlockShooterDX
 
             DisplayBase Disp = null;
 
-            // A file path given on the command line opens that stage directly; if loading it
-            // throws, the title menu is shown.
+            // A file path given on the command line opens that stage directly; if the file is
+            // missing or loading it throws, the title menu is shown.
             if (args.Length != 0)
             {
                 try
@@ -36,6 +36,10 @@ namespace BlockShooterDX
                     if (System.IO.File.Exists(args[0]))
                     {
                         Disp = new StageLoader(CL, args[0]);
+                    }
+                    else
+                    {
+                        Disp = new Menu.TitleMenu(CL);
                     }
                 }
                 catch
@@ -57,7 +61,7 @@ namespace BlockShooterDX
                 //ウィンドウが閉じられたら終了
                 if (DX.GetWindowUserCloseFlag(DX.TRUE) != 0)
                 {
-                    return;
+                    break;
                 }
 
                 CL.BGMCalculateNext();

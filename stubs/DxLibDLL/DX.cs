@@ -148,7 +148,6 @@ namespace DxLibDLL
             lock (Lock) { PlayingSounds.Remove(SoundHandle); }
             return 0;
         }
-        public static int StopMusicMem(int SoundHandle) { return StopSoundMem(SoundHandle); }
         public static int CheckSoundMem(int SoundHandle)
         {
             lock (Lock) { return PlayingSounds.Contains(SoundHandle) ? 1 : 0; }

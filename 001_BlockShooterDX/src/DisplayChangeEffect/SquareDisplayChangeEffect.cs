@@ -37,7 +37,7 @@ namespace BlockShooterDX.DisplayChangeEffect {
                     } else {
                         // Odd tiles draw the same height but anchor it at the tile's bottom edge,
                         // so alternating tiles grow in opposite directions.
-                        DX.DrawRectGraph(i * 40, (j + 1) * 40, i * 40, (j + 1) * 40 - (nBaseTime - nCurrentTime) * 40 / nBaseTime, 40, (nBaseTime - nCurrentTime) * 40 / nBaseTime, TexturePost, DX.FALSE, DX.FALSE);
+                        DX.DrawRectGraph(i * 40, (j + 1) * 40 - (nBaseTime - nCurrentTime) * 40 / nBaseTime, i * 40, (j + 1) * 40 - (nBaseTime - nCurrentTime) * 40 / nBaseTime, 40, (nBaseTime - nCurrentTime) * 40 / nBaseTime, TexturePost, DX.FALSE, DX.FALSE);
                     }
                 }
             }

@@ -62,9 +62,11 @@ namespace BlockShooterDX.Menu
                 {
                     XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(List<XMLSaveData>));
 
-                    FileStream fs = new FileStream(Environment.CurrentDirectory + @"\save.dat", FileMode.Open);
-                    SaveData = (List<XMLSaveData>)serializer.Deserialize(fs);
-                    fs.Close();
+                    // Closed also when Deserialize throws, so that the save can be written over it.
+                    using (FileStream fs = new FileStream(Environment.CurrentDirectory + @"\save.dat", FileMode.Open))
+                    {
+                        SaveData = (List<XMLSaveData>)serializer.Deserialize(fs);
+                    }
                 }
                 catch
                 {

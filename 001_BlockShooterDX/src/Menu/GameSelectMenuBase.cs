@@ -243,10 +243,10 @@ namespace BlockShooterDX.Menu
             }
             else
             {
-                // The right column starts at index 7, after the seven left slots. Each filled
-                // right cell above the target adds one, so Prev Page on a full page becomes 7 + 4
-                // = 11.
-                int nTemp = 7;
+                // The right column starts after the filled left slots, seven on a full page and as
+                // many as the page's stages on a shorter one. Each filled right cell above the
+                // target adds one, so Prev Page on a full page becomes 7 + 4 = 11.
+                int nTemp = System.Math.Min(ActiveChoices.Count - 3, 7);
                 for (int i = 0; i < p.Y; i++)
                 {
                     if (arrActiveChoice[1, i] != null)

@@ -69,6 +69,7 @@ namespace BlockShooterDX.Menu
 
         public override void Dispose()
         {
+            base.Dispose();
         }
     }
 }

@@ -40,19 +40,19 @@ namespace BlockShooterDX.Menu
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(XMLStage));
 
-                FileStream fs = new FileStream("UserGameData\\" + sFileName + ".xml", FileMode.Open);
+                using (FileStream fs = new FileStream("UserGameData\\" + sFileName + ".xml", FileMode.Open))
+                {
+                    XmlReaderSettings ReaderSettings = new XmlReaderSettings();
+                    ReaderSettings.DtdProcessing = DtdProcessing.Prohibit;
+                    ReaderSettings.XmlResolver = null;
+                    XmlReader reader = XmlReader.Create(fs, ReaderSettings);
 
-                XmlReaderSettings ReaderSettings = new XmlReaderSettings();
-                ReaderSettings.DtdProcessing = DtdProcessing.Prohibit;
-                ReaderSettings.XmlResolver = null;
-                XmlReader reader = XmlReader.Create(fs, ReaderSettings);
+                    XMLStage Data = (XMLStage)serializer.Deserialize(reader);
 
-                XMLStage Data = (XMLStage)serializer.Deserialize(reader);
+                    reader.Close();
 
-                reader.Close();
-                fs.Close();
-
-                return Data;
+                    return Data;
+                }
             }
             catch
             {
@@ -96,12 +96,12 @@ namespace BlockShooterDX.Menu
                 {
                     XmlSerializer serializer =
                     new XmlSerializer(typeof(List<XMLSaveData>));
-                    FileStream fs = new FileStream(
-                        Environment.CurrentDirectory + "\\UserGameData\\save.dat", FileMode.Open);
-
-                    SaveData = (List<XMLSaveData>)serializer.Deserialize(fs);
-
-                    fs.Close();
+                    // Closed also when Deserialize throws, so that the save can be written over it.
+                    using (FileStream fs = new FileStream(
+                        Environment.CurrentDirectory + "\\UserGameData\\save.dat", FileMode.Open))
+                    {
+                        SaveData = (List<XMLSaveData>)serializer.Deserialize(fs);
+                    }
                 }
                 catch
                 {

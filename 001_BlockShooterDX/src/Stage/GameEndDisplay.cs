@@ -105,6 +105,10 @@ namespace BlockShooterDX.Stage
         /// </summary>
         public override void Dispose()
         {
+            if (this.Disp != null)
+            {
+                this.Disp.Dispose();
+            }
             DX.DeleteGraph(this.BaseImage);
             DX.DeleteGraph(this.DrawImage);
             DX.DeleteGraph(this.ScoreImage);

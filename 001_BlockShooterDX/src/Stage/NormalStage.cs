@@ -367,11 +367,11 @@ namespace BlockShooterDX.Stage
         }
 
         /// <summary>
-        /// 現在表示中か(nTimeLeft != 0)
+        /// 現在表示中か(nTimeLeft > 0)
         /// </summary>
         public bool IsShowing
         {
-            get { return nTimeLeft != 0; }
+            get { return nTimeLeft > 0; }
         }
 
         /// <summary>

@@ -51,13 +51,14 @@ namespace BlockShooterDX.Stage
                     int i = 1;
                     while (true)
                     {
-                        // With fewer than three blocks in the list nothing is scanned.
-                        if (AllBlocks.Count <= i + 1)
+                        // The scan ends after the first block in the list.
+                        if (AllBlocks.Count < i)
                         {
                             break;
                         }
 
-                        if (AllBlocks[AllBlocks.Count - i].fLocationX == Block.fLocationX)
+                        // The first step (i = 1) is the new block itself, which is no neighbour.
+                        if (i > 1 && AllBlocks[AllBlocks.Count - i].fLocationX == Block.fLocationX)
                         {
                             AllBlocks[AllBlocks.Count - i].TopBlock = Block;
                             Block.DownBlock = AllBlocks[AllBlocks.Count - i];
@@ -65,7 +66,7 @@ namespace BlockShooterDX.Stage
 
                         i++;
 
-                        if (AllBlocks[AllBlocks.Count - i].fLocationY - Block.fLocationY > 20)
+                        if (AllBlocks.Count < i || AllBlocks[AllBlocks.Count - i].fLocationY - Block.fLocationY > 20)
                         {
                             break;
                         }

@@ -59,6 +59,7 @@ namespace BlockShooterDX.Design.SideBar
             if (nCurrentPositionNumber == nPositionNumber || nPositionNumber == -1)
                 return;
             IdealPosition = new FloatPoint(620 + 40 * (nPositionNumber / 4) + 20, 240 + 40 * (nPositionNumber % 4) + 20);
+            nCurrentPositionNumber = nPositionNumber;
             // The move toward the new slot is spread over 15 frames.
             nMoveTimeLeft = 15;
         }

@@ -237,6 +237,14 @@ namespace BlockShooterDX.Stage.GameObject
 
             bExist = true;
             nBlockHP = nDefaultHP;
+            // Balls taken in by AbsorbBall were let out at the break, so its action (the one with
+            // no ID) goes and the block holds none again. A ball block keeps its own action.
+            if (UniqueBallAction != null && UniqueBallAction.sActionID == "")
+            {
+                BreakNotByBallHitActions.Remove(UniqueBallAction);
+                BrakeByBallHitActions.Remove(UniqueBallAction);
+                UniqueBallAction = null;
+            }
             DesignLocation = new Rectangle(nDefaultDesignLocationX, nDefaultDesignLocationY, 60, 20);
             fAlphaBlendRatio = 1f;
             bNeedDraw = true;
