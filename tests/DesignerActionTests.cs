@@ -184,7 +184,7 @@ public partial class DesignerTests
         var a = Add(s, 0, BlockType.DefaultBlock1);
         var b = Add(s, 100, BlockType.DefaultBlock3);
         Add(s, 200, BlockType.ItemBlock);
-        var blank = Act(s, new BlankAction(s, false) { nDelay = 60 }, null, a.NTriggerElement);
+        var blank = Act(s, new BlankAction(s, false) { nDelay = 60, Type = ActionTriggerType.Off }, null, a.NTriggerElement);
         Act(s, new DeleteBlockAction(s, false), b, a.BTriggerElement);
         Act(s, new LinearMovementAction(s, false) { nDirectionX = 3, nDirectionY = -1, nDuration = 120, bZigzag = true }, a, b.HTriggerElement);
         Act(s, new RegenerateBlockAction(s, false), b, blank);
@@ -197,7 +197,7 @@ public partial class DesignerTests
         new Stage(m, x).SaveXML(f2);
         Assert.Equal(File.ReadAllText(f1), File.ReadAllText(f2));
         Assert.Equal(8, x.Actions.Count);
-        foreach (var v in new[] { "Delay=\"60\"", "Duration=\"120\" DirectionX=\"3\" DirectionY=\"-1\" Zigzag=\"true\"", "Balls=\"2\"", "Range=\"45\"" })
+        foreach (var v in new[] { "Delay=\"60\"", "Type=\"Off\"", "Duration=\"120\" DirectionX=\"3\" DirectionY=\"-1\" Zigzag=\"true\"", "Balls=\"2\"", "Range=\"45\"" })
             Assert.Contains(v, File.ReadAllText(f1));
 
         Environment.CurrentDirectory = GameRun.Folder;

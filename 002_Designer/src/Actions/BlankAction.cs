@@ -95,6 +95,7 @@ namespace Designer.Actions
             X.IsNativeToTheBlock = this.IsNativeToTheBlock;
             X.sActionID = sActionID;
             X.nDelay = this.nDelay;
+            X.Type = this.Type;
             // The ID written to the XML is also stored on the action, so the in-memory action
             // matches the saved file.
             this.sActionID = sActionID;
