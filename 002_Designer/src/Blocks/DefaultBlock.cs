@@ -263,9 +263,12 @@ namespace Designer.Blocks
             return XBlock;
         }
 
+        /// <summary>
+        /// The copy keeps this block's strength; its ID is stamped at the next save like any other.
+        /// </summary>
         public DefaultBlock Clone()
         {
-            return new DefaultBlock(this);
+            return new DefaultBlock(this) { nBlockHP = this.nBlockHP };
         }
 
         /// <summary>
