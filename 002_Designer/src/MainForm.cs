@@ -158,6 +158,7 @@ namespace Designer
                     SaveFileDialog d = new SaveFileDialog();
                     // This path is relative to the working directory, not the executable's folder.
                     d.InitialDirectory = Environment.CurrentDirectory + "\\Save\\";
+                    d.RestoreDirectory = true;
                     d.Filter = "Block Shooter ステージ保存ファイル | *.xml";
                     
                     if(d.ShowDialog() == DialogResult.Cancel)
@@ -178,6 +179,7 @@ namespace Designer
         {
             OpenFileDialog d = new OpenFileDialog();
             d.InitialDirectory = Environment.CurrentDirectory + "\\Save\\";
+            d.RestoreDirectory = true;
             d.Filter = "Block Shooter ステージ保存ファイル | *.xml";
             if (d.ShowDialog() != DialogResult.Cancel)
             {
@@ -324,6 +326,7 @@ namespace Designer
             {
                 SaveFileDialog d = new SaveFileDialog();
                 d.InitialDirectory = Environment.CurrentDirectory + "\\Save\\";
+                d.RestoreDirectory = true;
                 d.Filter = "Block Shooter ステージ保存ファイル | *.xml";
 
                 if (d.ShowDialog() == DialogResult.Cancel)
