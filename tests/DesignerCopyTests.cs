@@ -93,7 +93,7 @@ public partial class DesignerTests
 <ActionTargets><ActionTarget ActionID=""A0"" BlockID=""B1"" /><ActionTarget ActionID=""A1"" BlockID=""B1"" /></ActionTargets>
 <Triggers><BlockTrigger TargetActionID=""A0"" TriggerBlockID=""B1"" TriggerType=""B"" /><BlockTrigger TargetActionID=""A2"" TriggerBlockID=""B0"" TriggerType=""H"" /><ActionTrigger TargetActionID=""A1"" TriggerActionID=""A2"" /></Triggers></Stage>");
         FileDialog(bad);
-        Menu(m, "テンプレートの追加");
+        using (When(f => f.Text == "エラー", f => f.Close())) Menu(m, "テンプレートの追加");
         PutAt(s, 300, 400);
         Assert.Empty(s.Blocks);
         FileDialog(tpl);

@@ -158,7 +158,7 @@ public partial class DesignerTests
         Assert.Equal(800, XMLStage.Load(b).Length);
         File.WriteAllText(bad, "not a stage");
         FileDialog(bad);
-        Menu(m, "開く");
+        using (When(f => f.Text == "エラー", f => f.Close())) Menu(m, "開く");
         Assert.Same(s, StageOf(m));
         FileDialog(a);
         Menu(m, "開く");

@@ -191,6 +191,7 @@ namespace Designer
                 }
                 catch
                 {
+                    MessageBox.Show("XMLファイルの読み込みに失敗しました。", "エラー");
                     return ;
                 }
 
@@ -262,6 +263,7 @@ namespace Designer
                 }
                 catch
                 {
+                    MessageBox.Show("XMLファイルの読み込みに失敗しました。", "エラー");
                     return;
                 }
             }
