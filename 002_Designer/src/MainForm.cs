@@ -67,8 +67,7 @@ namespace Designer
         private void CreateNewStageToolStripMenuItem_Click(object sender, EventArgs e)
         {
             GameLengthSettingForm s = new GameLengthSettingForm();
-            // -1 means the dialog was cancelled. Any other value, including 0, replaces the
-            // current stage.
+            // -1 means the dialog was cancelled. Any other value replaces the current stage.
             int gameLength = s.GetGameLength();
             if (gameLength != -1)
             {

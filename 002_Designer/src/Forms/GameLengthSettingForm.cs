@@ -79,8 +79,8 @@ namespace Designer.Forms
 
                 return;
             }
-            // "0" passes both checks and is returned as a length.
-            if (nReturnContent < 0)
+            // "0" passes TryParse but is not a natural number, so it is refused here.
+            if (nReturnContent <= 0)
             {
                 MessageBox.Show("入力された値が不正です。半角数字で自然数を入力してください。", "エラー");
                 nReturnContent = -1;
