@@ -101,6 +101,7 @@ namespace Designer.Actions
         public override void UpDate()
         {
             (Action as BombAction).nRange = int.Parse(textBox2.Text);
+            base.UpDate();
         }
 
         /// <summary>

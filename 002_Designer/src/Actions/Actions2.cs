@@ -166,6 +166,7 @@ namespace Designer.Actions
         public override void UpDate()
         {
             (Action as CreateBallAction).nNumberOfBalls = comboBox1.SelectedIndex;
+            base.UpDate();
         }
 
         public override bool IsValid()
