@@ -55,9 +55,9 @@ namespace Designer.Actions
         /// </summary>
         private bool BlockTriggerElementProcessor(BlockTriggerElement Element)
         {
-            Type = TriggerExplanationType.Block;
             if (Type != TriggerExplanationType.Action)
             {
+                Type = TriggerExplanationType.Block;
                 if (TriggerBlock == null)
                 {
                     TriggerBlock = Element.Block;
