@@ -305,7 +305,9 @@ namespace Designer
 				List<ActionTarget> ActionTargets = ActionTargetList.Cast<ActionTarget>().Where(at => Blocks.Contains(at.Block) == true && NativeActions.Contains(at.Action) == true).ToList();
 				List<ActionBase> Actions = ActionTargets.Cast<ActionTarget>().Select(at => at.Action).ToList();
 				//先行動の状態による分岐を取得
-				List<TriggerObject> TriggerObjects = TriggerObjectList.Cast<TriggerObject>().Where(TO => Actions.Contains(TO.Action)==true).ToList();
+				// A trigger from a block or blank action outside the copy is left behind, since
+				// the copy holds nothing to start it.
+				List<TriggerObject> TriggerObjects = TriggerObjectList.Cast<TriggerObject>().Where(TO => Actions.Contains(TO.Action)==true && (TO.Trigger is BlockTriggerElement ? Blocks.Contains((TO.Trigger as BlockTriggerElement).Block) : Actions.Contains(TO.Trigger as ActionBase))).ToList();
 
 				//ここから各方面へのコピーを生成
 				List<DefaultBlock> TemplateBlocks = new List<DefaultBlock>();
