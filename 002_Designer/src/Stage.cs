@@ -649,6 +649,7 @@ namespace Designer
 
 						Brush brush = new SolidBrush(Color.FromArgb(128, Color.Yellow));
 						g.FillRectangle(brush, GetDrawRectangle());
+						brush.Dispose();
 						g.Dispose();
 
 						this.Invalidate();
@@ -824,8 +825,8 @@ namespace Designer
 				{
 					p = ConvertToDrawLocation(new Point(DB.nLocationX, DB.nLocationY));
 					// Two nested 1 px frames give a 2 px border kept inside the 60x20 cell.
-					g.DrawRectangle(new Pen(Brushes.Yellow, 1), p.X, p.Y, 59, 19);
-					g.DrawRectangle(new Pen(Brushes.Yellow, 1), p.X + 1, p.Y + 1, 57, 17);
+					g.DrawRectangle(Pens.Yellow, p.X, p.Y, 59, 19);
+					g.DrawRectangle(Pens.Yellow, p.X + 1, p.Y + 1, 57, 17);
 				}
 			}
 			g.Dispose();
@@ -923,6 +924,8 @@ namespace Designer
 
 			g.Dispose();
 			smallPen.Dispose();
+			largePen.Dispose();
+			lpFont.Dispose();
 
 			//Imageに掲載すると段々と踏み台化ブラウザに入れていく系になってしまうため、一旦Bitmapとしておく
 			CurrentStageImage = new Bitmap(BlankStageImage);
@@ -1430,6 +1433,7 @@ namespace Designer
 			CurrentOutputImage.Dispose();
 			CurrentStageImage.Dispose();
 			BlankStageImage.Dispose();
+			BlockImages.Dispose();
 		}
 	}
 }

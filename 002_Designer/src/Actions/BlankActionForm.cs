@@ -81,6 +81,7 @@ namespace Designer.Actions
             var F = new SelectActionForm(Stage, this.Action as BlankAction);
 
             F.ShowDialog();
+            F.Dispose();
 
             ReviseData();
         }
