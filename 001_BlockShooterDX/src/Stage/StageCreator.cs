@@ -51,12 +51,6 @@ namespace BlockShooterDX.Stage
                     int i = 1;
                     while (true)
                     {
-                        // The scan ends after the first block in the list.
-                        if (AllBlocks.Count < i)
-                        {
-                            break;
-                        }
-
                         // The first step (i = 1) is the new block itself, which is no neighbour.
                         if (i > 1 && AllBlocks[AllBlocks.Count - i].fLocationX == Block.fLocationX)
                         {
@@ -66,6 +60,7 @@ namespace BlockShooterDX.Stage
 
                         i++;
 
+                        // The scan ends after the first block in the list.
                         if (AllBlocks.Count < i || AllBlocks[AllBlocks.Count - i].fLocationY - Block.fLocationY > 20)
                         {
                             break;
